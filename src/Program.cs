@@ -112,7 +112,7 @@ namespace mpoView
                 //APP1
                 case 0xffe1:
                     {
-                        ParserIFD p = new ParserIFD(ms);
+                        ParserIFD p = new ParserIFD(ms, null);
                         IfdData[] ary = p.parseAPP1();
                         lstIfdAPP1.Add(ary);
                     }
@@ -120,7 +120,7 @@ namespace mpoView
                 //APP2
                 case 0xffe2:
                     {
-                        ParserIFD p = new ParserIFD(ms);
+                        ParserIFD p = new ParserIFD(ms, null);
                         MPdesc[] desc;
                         if ((desc = p.parseAPP2()) != null)
                         {

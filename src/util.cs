@@ -113,7 +113,7 @@ namespace mpoView
             b[(int)order] = utilForm.stretchImage(imgL, resizedSize.Width, resizedSize.Height, color);
             b[(int)order ^ 1] = utilForm.stretchImage(imgR, resizedSize.Width, resizedSize.Height, color);
 
-            Bitmap result = new Bitmap(width, height, PixelFormat.Format24bppRgb);
+            Bitmap result = new Bitmap(width, height, PixelFormat.Format32bppRgb);
             {
                 Graphics g = Graphics.FromImage(result);
                 g.FillRectangle(new SolidBrush(color), 0, 0, width, height);
@@ -211,7 +211,7 @@ namespace mpoView
                                     d1 -= 0xc0;
                                     int i = (d1 << 8) + d2;
                                     int par = -(int)Math.Round(Math.Pow(2.0, ((double)i * 1.0 / 128) + 2.0));
-                                    return new int[] { 100 * (short)par, 0, 0, 0, 0 };
+                                    return new int[] { 100 * (short)par, 100, 0, 0, 0 };
                                 }
                             }
                             catch (Exception e)

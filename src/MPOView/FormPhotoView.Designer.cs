@@ -626,6 +626,7 @@ namespace mpoView
 			ptScroll = Point.Empty;
 			clearSelection();
 			
+			path = Path.GetFullPath(path);
 			filesInSourceDir = Directory.GetFiles(Path.GetDirectoryName(path), "*.mpo");
 			Array.Sort(filesInSourceDir);
 			sourcePath = path;
@@ -874,8 +875,7 @@ namespace mpoView
 		
 		public bool isFullScreen()
 		{
-			return FormBorderStyle == FormBorderStyle.None
-				&& WindowState == FormWindowState.Maximized;
+			return FormBorderStyle == FormBorderStyle.None;
 		}
 
 		private void contextMenuStrip_Opened(object sender, EventArgs e)
