@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -155,6 +156,29 @@ namespace mpoView.Tests
 			Assert.False(form.isFullScreen());
 			Assert.True(bars.BottomToolStripPanelVisible);
 			Assert.False(form.IsDisposed);
+		}
+	
+		[Fact]
+		public void ヘルプボタンでバージョン情報を開きOKで閉じる()
+		{
+			FormPhotoView form = Show();
+			string name = null, version = null;
+			Timer timer = new Timer();
+			timer.Interval = 100;
+			timer.Tick += (s, e) => {
+				FormDialogAbout about = Application.OpenForms.OfType<FormDialogAbout>().FirstOrDefault();
+				if (about == null)
+					return;
+				timer.Stop();
+				name = Get<Label>(about, "labelアプリケーション名").Text;
+				version = Get<Label>(about, "labelバージョン").Text;
+				Get<Button>(about, "buttonOK").PerformClick();
+			};
+			timer.Start();
+			// モーダルなので閉じるまで戻らない
+			Click(form, "toolStripButtonHelp");
+			Assert.Equal("mpoView", name);
+			Assert.Equal(Application.ProductVersion, version);
 		}
 	}
 }
