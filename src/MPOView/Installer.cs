@@ -44,7 +44,7 @@ public class Installer : System.Configuration.Install.Installer {
         String vis = Context.Parameters["pv"];
 
         utilForm.unassociateFileExtension(ext, name, vis.Split(',')[0]);
-        Microsoft.Win32.Registry.CurrentUser.DeleteSubKey(FormPhotoView.REGKEY);
+        Microsoft.Win32.Registry.CurrentUser.DeleteSubKey(FormPhotoView.REGKEY, false);
     }
     /// <summary>
     /// 実行ファイル（mpoView.exe）のフルパスを取得します。
