@@ -99,6 +99,8 @@ namespace mpoView
 					}
 					if (ImageLoaded != null)
 						ImageLoaded(this, arg);
+					//キー操作を画像で受ける
+					Focus();
 				}));
 			}
 		}
@@ -143,6 +145,12 @@ namespace mpoView
 				lrMode = value;
 				redraw();
 			}
+		}
+
+		//左右キーはフォーカス移動でなく視差の移動に使う
+		protected override bool IsInputKey(Keys keyData)
+		{
+			return keyData == Keys.Left || keyData == Keys.Right || base.IsInputKey(keyData);
 		}
 
 		public void Notify(通知 n)

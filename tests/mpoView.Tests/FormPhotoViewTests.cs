@@ -127,6 +127,9 @@ namespace mpoView.Tests
 			Assert.Contains("[parallax=-4 NindendoDS]", Text(form, status));
 			System.Drawing.Size view = box.ViewSize;
 
+			// 開いた画像がキーを受け，左右キーをフォーカス移動に使わない
+			Assert.True(box.Focused);
+			Assert.True((bool)Call(box, "IsInputKey", Keys.Right));
 			Click(form, "toolStripButtonParallaxRight");
 			Key(form, Keys.Right);
 			Assert.Contains("[parallax=-2 NindendoDS]", Text(form, status));
@@ -178,7 +181,8 @@ namespace mpoView.Tests
 			// モーダルなので閉じるまで戻らない
 			Click(form, "toolStripButtonHelp");
 			Assert.Equal("mpoView", name);
-			Assert.Equal(Application.ProductVersion, version);
+			Assert.Equal(typeof(FormPhotoView).Assembly.GetCustomAttributes(typeof(System.Reflection.AssemblyInformationalVersionAttribute), false)
+				.Cast<System.Reflection.AssemblyInformationalVersionAttribute>().Single().InformationalVersion, version);
 		}
 	}
 }

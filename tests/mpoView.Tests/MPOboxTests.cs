@@ -74,7 +74,9 @@ namespace mpoView.Tests
 			bool odd = (box.PointToScreen(Point.Empty).Y & 1) != 0;
 			AssertSides(view, odd ? "20,0,-;100,0,R;100,1,L" : "20,0,-;100,0,L;100,1,R");
 
+			int top = box.PointToScreen(Point.Empty).Y;
 			box.FindForm().Top += 1;
+			WaitFor(() => box.PointToScreen(Point.Empty).Y != top);
 			box.Notify(MPObox.通知.ウィンドウ移動);
 			AssertSides(Shown(), odd ? "100,0,L;100,1,R" : "100,0,R;100,1,L");
 		}
