@@ -86,6 +86,8 @@ namespace mpoView
 				}
 				//結果の反映と通知はUIスレッドで行う
 				BeginInvoke(new MethodInvoker(() => {
+					if (images != null)
+						Array.ForEach(images, i => i.Dispose());
 					mpoPath = imgs == null ? null : value;
 					images = imgs;
 					parallax = par;
