@@ -34,6 +34,15 @@ namespace mpoView.Tests
 			Assert.Equal("mpoView - " + Path.Combine(dir, "b.mpo"), form.Text);
 			Assert.StartsWith("160 x 120", Text(form, "toolStripStatusLabel画像サイズ"));
 			Assert.Equal("2/3", Text(form, "toolStripTextBoxファイル数"));
+
+			// ドロップは1ファイルだけ受ける
+			DragEventArgs drop = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { Path.Combine(dir, "c.mpo") }),
+				0, 0, 0, DragDropEffects.All, DragDropEffects.None);
+			Call(form, "FormPhotoView_DragEnter", form, drop);
+			Assert.Equal(DragDropEffects.Move, drop.Effect);
+			Call(form, "FormPhotoView_DragDrop", form, drop);
+			MPObox box = Get<MPObox>(form, "mpoBox");
+			WaitFor(() => box.IsDrawable && Text(form, "toolStripTextBoxファイル数") == "3/3");
 		}
 	
 		[Fact]
