@@ -65,8 +65,7 @@ namespace mpoView
                     if (c == 0xd8)
                         return i - 1;
                 }
-                else
-                    flag = c == 0xff;
+                flag = c == 0xff;
                 i++;
             }
             throw new IOException();

@@ -73,9 +73,8 @@ namespace mpoView
                     long r = (long)0;
                     for (long i = src.Position; i < src.Length && i < pos[img] + len[img]; i = src.Position)
                     {
-                        int read = (int)Math.Min((long)b.Length, len[img] - r);
+                        int read = src.Read(b, 0, (int)Math.Min((long)b.Length, len[img] - r));
                         r += read;
-                        src.Read(b, 0, read);
                         ms[img].Write(b, 0, read);
                     }
                 }
@@ -114,15 +113,15 @@ namespace mpoView
             b[(int)order ^ 1] = utilForm.stretchImage(imgR, resizedSize.Width, resizedSize.Height, color);
 
             Bitmap result = new Bitmap(width, height, PixelFormat.Format32bppRgb);
+            using (Graphics g = Graphics.FromImage(result))
+            using (SolidBrush brush = new SolidBrush(color))
             {
-                Graphics g = Graphics.FromImage(result);
-                g.FillRectangle(new SolidBrush(color), 0, 0, width, height);
+                g.FillRectangle(brush, 0, 0, width, height);
                 for (int i = 0; i < drect.Height; i++)
                 {
                     int d = i & 1;
                     g.DrawImage(b[d], drect.X, drect.Y + i, new Rectangle(ix_x[d], i, drect.Width, 1), GraphicsUnit.Pixel);
                 }
-                g.Dispose();
             }
             b[0].Dispose();
             b[1].Dispose();

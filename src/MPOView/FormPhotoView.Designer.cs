@@ -629,6 +629,7 @@ namespace mpoView
 			path = Path.GetFullPath(path);
 			filesInSourceDir = Directory.GetFiles(Path.GetDirectoryName(path), "*.mpo");
 			Array.Sort(filesInSourceDir);
+			IndexFilesInSourceDir = Array.IndexOf(filesInSourceDir, path);
 			sourcePath = path;
 			queueLoadImage.Enqueue(path);
 			eventLoadImage.Set();
@@ -997,6 +998,7 @@ namespace mpoView
 
 			frmAbout = new FormDialogAbout();
 			frmAbout.ShowDialog();
+			frmAbout.Dispose();
 		}
 
 		private void toolStripTextBoxファイル数_Validating(object sender, System.ComponentModel.CancelEventArgs e)
@@ -1014,8 +1016,10 @@ namespace mpoView
 				setCurrentFile(filesInSourceDir[no - 1]);
 			}
 			catch (Exception) {
-				toolStripTextBoxファイル数.Text = (IndexFilesInSourceDir + 1).ToString() + '/' + filesInSourceDir.Length;
-				e.Cancel = true;
+				string text = (IndexFilesInSourceDir + 1).ToString() + '/' + filesInSourceDir.Length;
+				//表示中の番号のままならフォーカスを離してよい
+				e.Cancel = !text.Equals(toolStripTextBoxファイル数.Text);
+				toolStripTextBoxファイル数.Text = text;
 			}
 		}
 

@@ -66,6 +66,8 @@ namespace mpoView
 			set {
 				if (value == null) {
 					mpoPath = null;
+					if (images != null)
+						Array.ForEach(images, i => i.Dispose());
 					images = null;
 					parallax = null;
 					return;
@@ -252,14 +254,21 @@ namespace mpoView
 
 			ParserExif[] exifs = new ParserExif[2];
 			Image[] imgs = new Image[2];
-			for (int i = 0; i < 2; i++) {
-				ms[i].Seek(0, SeekOrigin.Begin);
-				exifs[i] = new ParserExif(ms[i], ParserExif.解析モード.JPGファイル);
-				ms[i].Seek(0, SeekOrigin.Begin);
-				imgs[i] = Image.FromStream(ms[i]);
+			try {
+				for (int i = 0; i < 2; i++) {
+					ms[i].Seek(0, SeekOrigin.Begin);
+					exifs[i] = new ParserExif(ms[i], ParserExif.解析モード.JPGファイル);
+					ms[i].Seek(0, SeekOrigin.Begin);
+					imgs[i] = Image.FromStream(ms[i]);
+				}
+				if (!imgs[0].Size.Equals(imgs[1].Size))
+					throw new IOException();
 			}
-			if (!imgs[0].Size.Equals(imgs[1].Size))
-				throw new IOException();
+			catch (Exception) {
+				//読み込めた方の画像も解放する
+				Array.ForEach(imgs, i => { if (i != null) i.Dispose(); });
+				throw;
+			}
 			par = UtilMPO.getParallax(exifs);
 			return imgs;
 		}

@@ -105,6 +105,14 @@ namespace mpoView.Tests
 			box数.Text = "9";
 			Call(form, "toolStripTextBoxファイル数_Validating", box数, new CancelEventArgs());
 			Assert.Equal("3/3", Text(form, counter));
+
+			// 別のフォルダのファイルを開いた直後（読み込み完了前）も新しい一覧の位置から動く
+			Directory.CreateDirectory(Path.Combine(dir, "d"));
+			string x = Write(Path.Combine("d", "x.mpo"));
+			Call(form, "setCurrentFile", x);
+			Key(form, Keys.PageUp);
+			Ui.WaitFor(() => box.IsDrawable && Text(form, counter) == "1/1");
+			Assert.Equal(x, box.MPOpath);
 		}
 
 		[Fact]

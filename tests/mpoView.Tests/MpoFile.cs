@@ -15,13 +15,13 @@ namespace mpoView.Tests
 
 		public static readonly Color Left = Color.Red, Right = Color.Blue;
 
-		// 左右の単色画像からMPOを書き出す．Nintendoは1枚目，FUJIFILMは2枚目にメーカーノートを付ける
-		public static void Write(string path, Maker maker = Maker.None, int rightHeight = 120)
+		// 左右の単色画像からMPOを書き出す．Nintendoは1枚目，FUJIFILMは2枚目にメーカーノートを付ける．gapは2枚目の前の詰め物
+		public static void Write(string path, Maker maker = Maker.None, int rightHeight = 120, byte[] gap = null)
 		{
 			byte[] app1L = maker == Maker.None ? new byte[0] : segment(0xE1, exif(maker, maker == Maker.Nintendo));
 			byte[] app1R = maker == Maker.None ? new byte[0] : segment(0xE1, exif(maker, maker == Maker.FUJIFILM));
 			byte[] bodyL = jpegBody(Left, 120), bodyR = jpegBody(Right, rightHeight);
-			byte[] second = concat(new byte[] { 0xFF, 0xD8 }, app1R, bodyR);
+			byte[] second = concat(gap ?? new byte[0], new byte[] { 0xFF, 0xD8 }, app1R, bodyR);
 			// MPFのTIFFヘッダ位置: SOI + APP1 + APP2マーカ・長さ + "MPF\0"
 			int tiff = 2 + app1L.Length + 4 + 4;
 			int firstLength = tiff + 82 + bodyL.Length;

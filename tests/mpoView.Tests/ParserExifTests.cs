@@ -25,5 +25,23 @@ namespace mpoView.Tests
 			Assert.Equal("3DS1", Encoding.ASCII.GetString(note.subIFD.Single().paramByte, 0, 4));
 			Assert.Equal(new[] { 160, 120 }, exif.ピクセル数);
 		}
+
+		[Fact]
+		public void MPOの分割は右画像の前の詰め物を飛ばし途中で切れたファイルは残りだけを写す()
+		{
+			// 右画像のMPエントリが0xFFの後に0xD8でないバイトが続く詰め物を指す
+			string path = Path.GetTempFileName();
+			MpoFile.Write(path, MpoFile.Maker.None, 120, new byte[] { 0xFF, 0x00, 0xD8, 0x00 });
+			byte[] mpo = File.ReadAllBytes(path);
+			File.Delete(path);
+			MemoryStream l, r;
+			UtilMPO.splitMPOtoJPEG(new MemoryStream(mpo), out l, out r);
+			byte[] right = r.ToArray();
+			Assert.Equal(mpo.Skip((int)l.Length + 4).ToArray(), right);
+
+			byte[] cut = mpo.Take(mpo.Length - 100).ToArray();
+			UtilMPO.splitMPOtoJPEG(new MemoryStream(cut), out l, out r);
+			Assert.Equal(cut.Skip(mpo.Length - right.Length).ToArray(), r.ToArray());
+		}
 	}
 }

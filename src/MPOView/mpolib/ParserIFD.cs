@@ -28,7 +28,7 @@ namespace mpoView {
             ms.Read( b, 0, length );
             // 削るべきゼロの文字数をカウント
             for ( int i = length - 1; i >= 0; i-- ) {
-                if ( b[i] == 0 ) length--;
+                if ( b[i] == 0 ) length--; else break;
             }
             // 削ると結果が0文字なら短縮した
             if ( length <= 0 ) return string.Empty;

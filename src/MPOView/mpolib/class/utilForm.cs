@@ -75,7 +75,7 @@ namespace mpoView {
                 (int)(imgSrc.Width * ratioW), (int)(imgSrc.Height * ratioH), dstW, dstH);
             Bitmap img = new Bitmap(imgSrc, dstW, dstH);
             Graphics g = Graphics.FromImage(img);
-            g.FillRectangle(new SolidBrush(color), 0, 0, dstW, dstH);
+            using (SolidBrush brush = new SolidBrush(color)) g.FillRectangle(brush, 0, 0, dstW, dstH);
             g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.Bilinear;
             g.DrawImage(imgSrc, inner);
             g.Dispose();
@@ -217,8 +217,7 @@ namespace mpoView {
                 return bmp;
             }
             catch (Exception) {
-            }
-            finally {
+                // 画像はストリームを使い続けるので閉じるのは失敗時だけ
                 if (st != null) st.Close();
             }
             return null;
