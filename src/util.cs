@@ -127,7 +127,7 @@ namespace mpoView
             b[1].Dispose();
             return result;
         }
-        public static Rectangle calcInterleavedImageSize(int srcW, int srcH, int width, int height, int[] parallax, out Size resizedSize, out int[] resizedParallx, out Rectangle dstRect)
+        public static Rectangle calcInterleavedImageSize(int srcW, int srcH, int width, int height, int[] parallax, out Size resizedSize, out int[] resizedParallax, out Rectangle dstRect)
         {
             dstRect = utilForm.calcResizePicture(srcW, srcH, width, height);
             int resizedW, resizedH, showX, showY, showW, showH;
@@ -140,7 +140,7 @@ namespace mpoView
                 showH = resizedH;
                 showX = (width - showW) >> 1;
                 showY = 0;
-                resizedParallx = new int[2] { stretchedParallax, 0 };
+                resizedParallax = new int[2] { stretchedParallax, 0 };
             }
             else
             {
@@ -152,7 +152,7 @@ namespace mpoView
                 showH = resizedH;
                 showX = 0;
                 showY = (height - showH) >> 1;
-                resizedParallx = new int[2] { stretchedParallax, 0 };
+                resizedParallax = new int[2] { stretchedParallax, 0 };
             }
             resizedSize = new Size(resizedW, resizedH);
             return new Rectangle(showX, showY, showW, showH);

@@ -392,7 +392,7 @@ namespace mpoView
 			this.toolStripButtonZoomDisable.Name = "toolStripButtonZoomDisable";
 			this.toolStripButtonZoomDisable.Size = new System.Drawing.Size(23, 22);
 			this.toolStripButtonZoomDisable.Text = "Full Scale";
-			this.toolStripButtonZoomDisable.Click += new System.EventHandler(this.toolStripButtonZoomDiable_Click);
+			this.toolStripButtonZoomDisable.Click += new System.EventHandler(this.toolStripButtonZoomDisable_Click);
 			// 
 			// toolStripSeparator4
 			// 
@@ -407,7 +407,7 @@ namespace mpoView
 			this.toolStripButtonParallaxLeft.Name = "toolStripButtonParallaxLeft";
 			this.toolStripButtonParallaxLeft.Size = new System.Drawing.Size(23, 22);
 			this.toolStripButtonParallaxLeft.Text = "Shift Parallax Left";
-			this.toolStripButtonParallaxLeft.Click += new System.EventHandler(this.toolStripButtonPalallaxLeft_Click);
+			this.toolStripButtonParallaxLeft.Click += new System.EventHandler(this.toolStripButtonParallaxLeft_Click);
 			// 
 			// toolStripButtonParallaxRight
 			// 
@@ -417,7 +417,7 @@ namespace mpoView
 			this.toolStripButtonParallaxRight.Name = "toolStripButtonParallaxRight";
 			this.toolStripButtonParallaxRight.Size = new System.Drawing.Size(23, 22);
 			this.toolStripButtonParallaxRight.Text = "Shift Parallax Right";
-			this.toolStripButtonParallaxRight.Click += new System.EventHandler(this.toolStripButtonPalallaxRight_Click);
+			this.toolStripButtonParallaxRight.Click += new System.EventHandler(this.toolStripButtonParallaxRight_Click);
 			// 
 			// toolStripSeparator2
 			// 
@@ -1127,7 +1127,7 @@ namespace mpoView
 			updateZoom(ratio / 1.1f);
 		}
 		
-		private void toolStripButtonZoomDiable_Click(object sender, EventArgs e)
+		private void toolStripButtonZoomDisable_Click(object sender, EventArgs e)
 		{
 			if (mpoBox.MPOpath == null)
 				return;
@@ -1223,12 +1223,12 @@ namespace mpoView
 		{
 		}
 
-		private void toolStripButtonPalallaxLeft_Click(object sender, EventArgs e)
+		private void toolStripButtonParallaxLeft_Click(object sender, EventArgs e)
 		{
 			shiftParallax(-1);
 		}
 
-		private void toolStripButtonPalallaxRight_Click(object sender, EventArgs e)
+		private void toolStripButtonParallaxRight_Click(object sender, EventArgs e)
 		{
 			shiftParallax(1);
 		}

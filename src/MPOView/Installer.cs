@@ -29,9 +29,9 @@ public class Installer : System.Configuration.Install.Installer {
         base.Install(mySavedState);
         String ext = ".mpo";
         String name = Context.Parameters["pn"];
-        String vis = Context.Parameters["pv"];
+        String version = Context.Parameters["pv"];
 
-        utilForm.associateFileExtension(ext,name,vis.Split(',')[0],"3D Photo File",getExePath());
+        utilForm.associateFileExtension(ext,name,version.Split(',')[0],"3D Photo File",getExePath());
     }
     /// <summary>
     /// アンインストール時の処理です。ファイルの関連付けを削除し終了します。
@@ -41,9 +41,9 @@ public class Installer : System.Configuration.Install.Installer {
         base.Uninstall(savedState);
         String ext = ".mpo";
         String name = Context.Parameters["pn"];
-        String vis = Context.Parameters["pv"];
+        String version = Context.Parameters["pv"];
 
-        utilForm.unassociateFileExtension(ext, name, vis.Split(',')[0]);
+        utilForm.unassociateFileExtension(ext, name, version.Split(',')[0]);
         Microsoft.Win32.Registry.CurrentUser.DeleteSubKey(FormPhotoView.REGKEY, false);
     }
     /// <summary>

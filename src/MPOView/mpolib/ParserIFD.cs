@@ -199,9 +199,9 @@ namespace mpoView {
 
             // IFDを解析
             var result = parseIFD();
-            ParserMP list = new ParserMP( result, startTIFF, isBigEndian );
+            ParserMP parser = new ParserMP( result, startTIFF, isBigEndian );
 
-            return list.MPエントリ;
+            return parser.MPエントリ;
         }
 
         // APP1メーカーノート
