@@ -70,10 +70,10 @@ namespace mpoView
                 for (int img = 0; img < 2; img++)
                 {
                     src.Seek(pos[img], SeekOrigin.Begin);
-                    long r = (long)0;
+                    long r = 0;
                     for (long i = src.Position; i < src.Length && i < pos[img] + len[img]; i = src.Position)
                     {
-                        int read = src.Read(b, 0, (int)Math.Min((long)b.Length, len[img] - r));
+                        int read = src.Read(b, 0, (int)Math.Min(b.Length, len[img] - r));
                         r += read;
                         ms[img].Write(b, 0, read);
                     }
@@ -209,11 +209,11 @@ namespace mpoView
                                          d2 = ifd.paramByte[42];
                                     d1 -= 0xc0;
                                     int i = (d1 << 8) + d2;
-                                    int par = -(int)Math.Round(Math.Pow(2.0, ((double)i * 1.0 / 128) + 2.0));
-                                    return new int[] { 100 * (short)par, 100, 0, 0, 0 };
+                                    int par = -(int)Math.Round(Math.Pow(2.0, ((double)i / 128) + 2.0));
+                                    return new int[] { 100 * (short)par, 100, 0, 0, (int)ParserExif.視差情報タイプ.NindendoDS };
                                 }
                             }
-                            catch (Exception e)
+                            catch (Exception)
                             {
                             }
                         }
@@ -269,7 +269,7 @@ namespace mpoView
                     return null;
                 Array.Copy(val, i * 2, r, i * 2, 2);
             }
-            r[4] = 1;
+            r[ParserExif.視差情報タイプ_インデックス] = (int)ParserExif.視差情報タイプ.FUJIFILM;
             return r;
         }
         #endregion

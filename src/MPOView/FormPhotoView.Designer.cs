@@ -1108,7 +1108,7 @@ namespace mpoView
 			if (mpoBox.MPOpath == null)
 				return;
 			
-			float ratio = (float)mpoBox.ViewSize.Width / (float)mpoBox.ImageSize.Width;
+			float ratio = (float)mpoBox.ViewSize.Width / mpoBox.ImageSize.Width;
 			if (mpoBox.SplitMode == MPObox.スプリットモード.Parallelled)
 				ratio *= 2;
 			
@@ -1120,7 +1120,7 @@ namespace mpoView
 			if (mpoBox.MPOpath == null)
 				return;
 			
-			float ratio = (float)mpoBox.ViewSize.Width / (float)mpoBox.ImageSize.Width;
+			float ratio = (float)mpoBox.ViewSize.Width / mpoBox.ImageSize.Width;
 			if (mpoBox.SplitMode == MPObox.スプリットモード.Parallelled)
 				ratio *= 2;
 			

@@ -105,7 +105,7 @@ namespace mpoView
 			if (arg.message == null) {
 				updateImageStatus();
 
-				///リサイズ予測
+				//リサイズ予測
 				Rectangle rcOld = ClientRectangle;
 				Point ptWinOld = Location;
 				mpoBox.Dock = DockStyle.Fill;

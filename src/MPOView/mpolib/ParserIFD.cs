@@ -250,7 +250,7 @@ namespace mpoView {
                 int param_count = (int)readUInt();
                 uint param_uint = readUInt();
 
-                if ( (int)im.format >= 6 && im.format != IfdData.paramFormat.undefined ) {
+                if ( im.format >= IfdData.paramFormat.signed8bit && im.format != IfdData.paramFormat.undefined ) {
                     im.isSignedParam = true;
                 }
 

@@ -64,7 +64,7 @@ namespace mpoView {
                     mp.is従属子画像 = (rawAttribute & 0x40000000u) != 0;
                     mp.is代表画像 = (rawAttribute & 0x20000000u) != 0;
                     mp.データ形式 = ( (int)rawAttribute >> 24 ) & 7;
-                    mp.種別コード = (MPdesc.MP種別)(int)( rawAttribute & 0xffffff );
+                    mp.種別コード = (MPdesc.MP種別)( rawAttribute & 0xffffff );
 
                     // ８バイト境界が固定で、末尾にゴミがつくらしい
                     mp.データサイズ = readUInt( item.paramByte, idx * 16 + 4 );

@@ -213,8 +213,7 @@ namespace mpoView {
             MemoryStream st = null;
             try {
                 st = new MemoryStream(data);
-                Bitmap bmp = new Bitmap(st);
-                return bmp;
+                return new Bitmap(st);
             }
             catch (Exception) {
                 // 画像はストリームを使い続けるので閉じるのは失敗時だけ
@@ -234,8 +233,7 @@ namespace mpoView {
             if (p1.Equals(p2)) return 0;
             fixed (byte* p = p1) {
                 fixed (byte* q = p2) {
-                    int r = memcmp(p, q, (UIntPtr)(uint)p1.Length);
-                    return r;
+                    return memcmp(p, q, (UIntPtr)(uint)p1.Length);
                 }
             }
         }
@@ -522,8 +520,8 @@ namespace mpoView {
                 string ss = ((StringSorter)obj).index;
                 for (int n = 0, m = 0; n < index.Length && m < ss.Length; n++, m++)
                 {
-                    char cc = index.Substring(n, 1).ToCharArray()[0];
-                    char ds = ss.Substring(m, 1).ToCharArray()[0];
+                    char cc = index[n];
+                    char ds = ss[m];
                     int rt = compareChar(cc, ds);
                     if (rt != 0) return rt;
                 }
